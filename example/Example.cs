@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static class Example
 {
-	public static readonly Color green = new Color (0.3f, 0.8f, 0.3f, 1), grey = new Color (0.5f, 0.5f, 0.5f, 1);
+	public static readonly Color green = new Color { g = 1, a = 1 }, grey = new Color { r = 0.5f, g = 0.5f, b = 0.5f, a = 1 };
 
 	public static void Load (int scene)
 	{
@@ -157,10 +157,9 @@ public static class Example
 		Console.WriteLine (step + ": " + result);
 	}
 
-	static void Menu (string step)
+	static string Open ()
 	{
-		Host.Step (0.02f);
-		Say (step, "scene " + Application.loadedLevel + ", levels open " + string.Join (" ", Enumerable.Range (1, 5).Where (i => LevelButton (i).GetComponent<Button> ().enabled)));
+		return "levels open " + string.Join (" ", Enumerable.Range (1, 5).Where (i => LevelButton (i).GetComponent<Button> ().enabled));
 	}
 
 	static void Settings (string step)
@@ -196,17 +195,15 @@ public static class Example
 	public static void Main ()
 	{
 		Load (0);
-		Menu ("menu");
-		Say ("menu start", "frame rate " + Application.targetFrameRate + ", orientation " + Screen.orientation);
+		Host.Step (0.02f);
+		Say ("menu", Open () + ", frame rate " + Application.targetFrameRate + ", orientation " + Screen.orientation);
 		GameObject canvas = GameObject.Find ("Canvas");
-		Settings ("start");
 		Click (canvas, "change_music");
 		Settings ("music button");
 		Click (canvas, "change_sound");
 		Settings ("sound button");
 		Click (canvas, "change_sound");
 		Settings ("sound button");
-		Say ("background music playing", Sound ("background_music").isPlaying);
 		Host.Step (0.3f);
 		Say ("0.3 s later, background music playing", Sound ("background_music").isPlaying);
 
@@ -219,17 +216,14 @@ public static class Example
 		Click (LevelButton (2), "destroy");
 		Say ("click on locked level 2", "scene " + Application.loadedLevel);
 		Click (LevelButton (1), "destroy");
-		Host.Step (0.02f);
 		Say ("click on level 1", "scene " + Application.loadedLevel);
 		Touch (6, 0);
 		Say ("touch at (6, 0), outside the zone", "balls " + GameObject.FindGameObjectsWithTag ("ball").Length);
-		Lift ();
 		GameObject ball = Shoot (new Vector2 (0, -2), new Vector2 (1, -2.5f));
 		Reach (GameObject.Find ("goal_box"), ball);
 		Complete ("level 1");
 
 		Click (Panel (), "next_lvl");
-		Host.Step (0.02f);
 		Say ("next", "scene " + Application.loadedLevel);
 		ball = Shoot (new Vector2 (-1, -1), new Vector2 (-2, -2));
 		Reach (GameObject.Find ("goal_box"), ball);
@@ -237,10 +231,10 @@ public static class Example
 		Reach (GameObject.Find ("secondary_goal_box"), GameObject.Find ("green_ball"));
 		Complete ("level 2");
 		Click (Panel (), "restart");
-		Host.Step (0.02f);
-		Say ("restart", "scene " + Application.loadedLevel + ", level-complete panel " + (Panel ().active ? "shown" : "hidden"));
+		Say ("restart", "scene " + Application.loadedLevel);
 		Click (Panel (), "to_home");
-		Menu ("home");
+		Host.Step (0.02f);
+		Say ("home", Open ());
 		Click (GameObject.Find ("buy"), "buy");
 	}
 }

@@ -1,8 +1,6 @@
-// A plain stand-in for the Unity engine, the host that the scripts in src/ are written for. It
-// holds only the members the scripts call and does plainly what they rely on the engine to do:
-// a scene of objects, look-ups by name and tag, scripts called by name, frames stepped by the
-// host (Host). There is no physics, rendering or sound device: Rigidbody2D only holds its
-// values, AudioSource only marks itself playing, and OpenURL prints the address.
+// A plain stand-in for the Unity engine, the scripts' host: only the members they call, doing
+// plainly what the scripts rely on. No physics, rendering or sound device: Rigidbody2D only
+// holds its values, AudioSource only marks itself playing, OpenURL prints the address.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -150,15 +148,13 @@ namespace UnityEngine
 		public Vector3 localScale = new Vector3 (1, 1, 1);
 		public Quaternion rotation = Quaternion.identity;
 
-		// Setting the parent keeps the world position.
+		// Setting the parent keeps the local position.
 		public Transform parent {
 			get { return parentTransform; }
 			set {
-				Vector3 world = position;
 				siblings.Remove (this);
 				parentTransform = value;
 				siblings.Add (this);
-				position = world;
 			}
 		}
 
@@ -252,14 +248,6 @@ namespace UnityEngine
 	public struct Color
 	{
 		public float r, g, b, a;
-
-		public Color (float r, float g, float b, float a)
-		{
-			this.r = r;
-			this.g = g;
-			this.b = b;
-			this.a = a;
-		}
 	}
 
 	public static class Mathf
@@ -322,8 +310,7 @@ namespace UnityEngine
 
 		public static int GetInt (string key)
 		{
-			int value;
-			return values.TryGetValue (key, out value) ? value : 0;
+			return values.GetValueOrDefault (key);
 		}
 
 		public static void SetInt (string key, int value)
