@@ -69,8 +69,9 @@ public static class Example
 		touch.border = new Transform[4];
 		touch.angle_transform = new Transform[4];
 		for (int i = 0; i < 4; i++) {
-			touch.border [i] = Make ("border").AddComponent<BoxCollider2D> ().transform;
-			touch.border [i].GetComponent<BoxCollider2D> ().size = i < 2 ? new Vector2 (1, 0.2f) : new Vector2 (0.2f, 1);
+			BoxCollider2D border = Make ("border").AddComponent<BoxCollider2D> ();
+			border.size = i < 2 ? new Vector2 (1, 0.2f) : new Vector2 (0.2f, 1);
+			touch.border [i] = border.transform;
 			touch.angle_transform [i] = Make ("corner").transform;
 		}
 		touch.angle_delta = 0.1f;

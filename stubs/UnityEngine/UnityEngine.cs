@@ -88,7 +88,7 @@ namespace UnityEngine
 				Host.Call (script, methodName, value);
 		}
 
-		static IEnumerable<GameObject> Active ()
+		internal static IEnumerable<GameObject> Active ()
 		{
 			return Host.roots.ToList ().SelectMany (t => t.Tree ()).Select (t => t.gameObject).Where (g => g.activeInHierarchy);
 		}
@@ -416,8 +416,7 @@ namespace UnityEngine
 		{
 			Time.deltaTime = deltaTime;
 			time += deltaTime;
-			List<MonoBehaviour> scripts = roots.ToList ().SelectMany (t => t.Tree ()).Where (t => t.gameObject.activeInHierarchy)
-				.SelectMany (t => t.gameObject.components.OfType<MonoBehaviour> ()).ToList ();
+			List<MonoBehaviour> scripts = GameObject.Active ().SelectMany (g => g.components.OfType<MonoBehaviour> ()).ToList ();
 			foreach (string method in new[] { "Awake", "Start", "FixedUpdate", "Update" })
 				foreach (MonoBehaviour script in scripts)
 					if (script.gameObject.activeInHierarchy && (method.EndsWith ("Update") || !started.Contains (script)))
