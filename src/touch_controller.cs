@@ -145,7 +145,7 @@ public class touch_controller : MonoBehaviour {
 			angle *= -1;
 		rotation.eulerAngles = new Vector3 (0, 0, angle);
 		gradient.rotation = rotation;
-		float  h = Mathf.Pow (Mathf.Pow (Camera.main.ScreenToWorldPoint (fingerPos).x - ball.position.x, 2) + Mathf.Pow (Camera.main.ScreenToWorldPoint (fingerPos).y - ball.position.y, 2), (float)0.5);
+		float  h = Mathf.Pow (Mathf.Pow (Camera.main.ScreenToWorldPoint (fingerPos).x - ball.position.x, 2) + Mathf.Pow (Camera.main.ScreenToWorldPoint (fingerPos).y - ball.position.y, 2), 0.5f);
 		// The gradient is stretched to twice the finger distance, measured in units of its
 		// collider height.
 		gradient.localScale = new Vector2 (gradient.localScale.x, 2*h/(gradint_prefab.gameObject.GetComponent<BoxCollider2D>().size.y));
